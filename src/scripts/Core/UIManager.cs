@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace Zalmera
+{
+    public class CharacterList : MonoBehaviour
+    {
+        public UICharacter[] Characters;
+    }
+}

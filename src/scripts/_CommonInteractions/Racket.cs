@@ -1,0 +1,101 @@
+namespace Zalmera
+{
+    using UnityEngine;
+
+    public class Racket : MonoBehaviour
+    {
+        public Transform RacketOne;
+        public Transform RacketTwo;
+        public Transform RacketBall;
+        public bool IsInHand;
+        public bool bounceBall;
+
+        ObjectController OC;
+        bool CharIsHeld;
+        Vector3 BouncePointOne;
+        Vector3 BouncePointTwo;
+        RacketBall RacketB;
+        bool PreventBounce;
+        bool CharMoved = true;
+        bool AlreadyChecked;
+        CharController CharHoldingIt;
+
+        #region MonoBehaviour methods
+        void Start()
+        {
+            OC = GetComponent<ObjectController>();
+            RacketB = RacketBall.GetComponent<RacketBall>();
+            AlreadyChecked = false;
+            OC.OnObjectMouseDown += HandleMouseDown;
+            OC.OnObjectMouseUp += HandleMouseUp;
+        }
+
+        void OnDestroy()
+        {
+            if (CharHoldingIt != null)
+                CharHoldingIt.GetComponent<InputManager>().OnInputDown -= HandleCharDown;
+        }
+
+        void LateUpdate()
+        {
+            if (transform.parent.tag == "CharHandL" || transform.parent.tag == "CharHandR")
+            {
+                if (!AlreadyChecked)
+                {
+                    CharHoldingIt = GetComponentInParent<CharController>();
+                    CharHoldingIt.GetComponent<InputManager>().OnInputDown += HandleCharDown;
+                    CharHoldingIt.GetComponent<ObjectController>().OnFallingEdgeCollHit += HandleCharLanded;
+                    IsInHand = true;
+                    TheLogic();
+                    AlreadyChecked = true;
+                }
+            }
+        }
+        #endregion
+
+        #region handlers
+        private void HandleCharDown()
+        {
+            RacketB.RemoveBall();
+        }
+
+        void HandleMouseDown()
+        {
+            RacketB.RemoveBall();
+        }
+
+        void HandleCharLanded(Transform obj)
+        {
+            AlreadyChecked = false;
+        }
+
+        void HandleMouseUp()
+        {
+            IsInHand = false;
+            AlreadyChecked = false;
+            TheLogic();
+        }
+        #endregion
+
+        void TheLogic()
+        {
+            BouncePointOne = RacketOne.Find("BouncePoint").position;
+            BouncePointTwo = RacketTwo.Find("BouncePoint").position;
+
+            bool iAOne = RacketOne.GetComponent<Racket>().IsInHand;
+            bool iATwo = RacketTwo.GetComponent<Racket>().IsInHand;
+            if (iAOne && iATwo)
+            {
+                RacketB.BounceBetween(BouncePointOne, BouncePointTwo);
+            }
+            else if (iAOne)
+            {
+                RacketB.Bounce(BouncePointOne);
+            }
+            else if (iATwo)
+            {
+                RacketB.Bounce(BouncePointTwo);
+            }
+        }
+    }
+}
