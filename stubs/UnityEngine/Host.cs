@@ -56,7 +56,14 @@ namespace UnityEngine
             foreach (var e in events) s.events.Add(new KeyValuePair<float, string>(e.time, e.method));
             animator.states[state] = s;
         }
-        public static IEnumerable<GameObject> Scene() { return SceneObjects(); }
+        /// <summary>The scene's objects in hierarchy order, inactive ones too when asked (assets left out).</summary>
+        public static IEnumerable<GameObject> Scene(bool includeInactive = false)
+        {
+            if (!includeInactive) return SceneObjects();
+            return roots.ToList().SelectMany(r => r.GetComponentsInChildren<Transform>(true)).Select(t => t.gameObject).Where(g => !g.IsAsset && !g.destroyed).ToList();
+        }
+        public static string StateOf(Animator animator) { return animator.current; }
+        public static IEnumerable<Collider2D> CollidersOf(GameObject go) { return go.comps.OfType<Collider2D>(); }
         public static string Path(Transform t) { return t.par == null ? t.name : Path(t.par) + "/" + t.name; }
 
         // ---- engine internals ----
@@ -118,7 +125,23 @@ namespace UnityEngine
 
         internal static void Added(Component c)
         {
+            Serialize(c);
             if (!building && !c.gameObject.IsAsset && c.gameObject.activeInHierarchy) Awake(c);
+        }
+        /// <summary>Like Unity's serializer, gives a new script's unset serialized fields their empty values.</summary>
+        static void Serialize(Component c)
+        {
+            for (Type t = c.GetType(); t != null && t.Assembly != typeof(Host).Assembly; t = t.BaseType)
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if (f.IsNotSerialized || (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) || f.GetValue(c) != null) continue;
+                    Type ft = f.FieldType;
+                    if (ft == typeof(string)) f.SetValue(c, "");
+                    else if (ft.IsArray) f.SetValue(c, Array.CreateInstance(ft.GetElementType(), 0));
+                    else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(c, Activator.CreateInstance(ft));
+                    else if (ft.IsClass && ft.IsSerializable && !typeof(Object).IsAssignableFrom(ft) && !typeof(Delegate).IsAssignableFrom(ft) && ft.GetConstructor(Type.EmptyTypes) != null)
+                        f.SetValue(c, Activator.CreateInstance(ft));
+                }
         }
         static void Awake(Component c)
         {

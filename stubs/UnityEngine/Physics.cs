@@ -81,7 +81,7 @@ namespace UnityEngine
         public Transform transform { get { return col != null ? col.transform : null; } }
     }
 
-    public class Physics2D
+    public partial class Physics2D
     {
         internal const int DefaultRaycastLayers = ~(1 << 2);
 
@@ -128,9 +128,8 @@ namespace UnityEngine
             {
                 if (body.kinematic || body.destroyed) continue;
                 body.velocityY -= 9.81f * body.gravity * dt;
-                Vector3 p = body.transform.position;
-                body.transform.position = new Vector3(p.x, p.y + body.velocityY * dt, p.z);
                 var own = colliders.Where(c => c.attachedRigidbody == body).ToList();
+                Fall(body, own, colliders, body.velocityY * dt);
                 var now = new HashSet<Collider2D>();
                 foreach (Collider2D other in colliders)
                 {
@@ -149,6 +148,30 @@ namespace UnityEngine
                 if (!body.kinematic) body.touching = now;
             }
         }
+    }
+
+    public partial class Physics2D
+    {
+        /// <summary>Moves a falling body down in small steps; it rests where a solid collider of its own meets a new solid one.</summary>
+        static void Fall(Rigidbody2D body, List<Collider2D> own, List<Collider2D> colliders, float dy)
+        {
+            var solidOwn = own.Where(c => !c.trigger).ToList();
+            var solid = colliders.Where(c => !c.trigger && !own.Contains(c)).ToList();
+            var before = new HashSet<Collider2D>(solid.Where(o => solidOwn.Any(m => Touch(m, o))));
+            int steps = Math.Max(1, (int)Math.Ceiling(Math.Abs(dy) / 0.25f));
+            for (int i = 0; i < steps; i++)
+            {
+                Vector3 p = body.transform.position;
+                body.transform.position = new Vector3(p.x, p.y + dy / steps, p.z);
+                if (solid.Any(o => !before.Contains(o) && solidOwn.Any(m => Touch(m, o))))
+                {
+                    body.transform.position = p;
+                    body.velocityY = 0;
+                    return;
+                }
+            }
+        }
+        static bool Touch(Collider2D a, Collider2D b) { return Geometry.Overlap(a.WorldShape(), a.Closed, b.WorldShape(), b.Closed); }
     }
 
     static class Geometry
