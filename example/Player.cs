@@ -58,6 +58,7 @@ public static class Player
             Host.MovePointer(new Vector2(from.x + (to.x - from.x) * i / 10, from.y + (to.y - from.y) * i / 10));
             Host.Step();
         }
+        Host.Step(2);
     }
 
     /// <summary>A unique object name (its centre) or "x,y" in world units.</summary>
@@ -80,7 +81,8 @@ public static class Player
     public static GameObject Find(string name)
     {
         if (name == "") throw new ArgumentException("a name is needed");
-        var found = Host.Scene().Where(g => g.name == name).ToList();
+        var found = Host.Scene().Where(g => g.name == name && !(g.transform is RectTransform)).ToList();
+        if (found.Count == 0) found = Host.Scene().Where(g => g.name == name).ToList();
         if (found.Count == 0) found = Host.Scene(true).Where(g => g.name == name).ToList();
         if (found.Count == 0) throw new ArgumentException("no object named '" + name + "'");
         if (found.Count > 1) throw new ArgumentException(found.Count + " objects are named '" + name + "'");

@@ -114,6 +114,8 @@ public static partial class BeachScene
 
         BuildUI(cam.transform);
         BuildObjects();
+        BuildMoreObjects();
+        BuildFinds();
         BuildCharacters();
         BuildToys();
 
@@ -128,7 +130,8 @@ public static partial class BeachScene
     static Sprite Spr(string name, float w = 1, float h = 1)
     {
         Sprite s;
-        if (!sprites.TryGetValue(name, out s)) sprites[name] = s = Sprite.Create(name, w, h);
+        string key = name + "/" + w + "x" + h;
+        if (!sprites.TryGetValue(key, out s)) sprites[key] = s = Sprite.Create(name, w, h);
         return s;
     }
 

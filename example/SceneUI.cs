@@ -70,26 +70,26 @@ public static partial class BeachScene
         Host.State(hearts.giftBoxAnim, "clicked", 0.3f, null, (0.3f, "CompleteAnimClick"));
 
         // gift of a new fish: the fishes first, so that the bubbles lie on top
-        GameObject giftGo = UI("GiftFishes", canvas, 0, 0, 1200, 400, false);
+        GameObject giftGo = UI("GiftFishes", canvas, 0, 380, 720, 120, false);
         var giftFishes = Add<UIGiftFishes>(giftGo);
         Anim(giftGo, ("show", 0.5f, null), ("hide", 0.5f, null));
         GameObject fishes = UI("UIFishes", giftGo.transform, 0, 0, 100, 100, false);
         var uiFishes = Add<UIFishes>(fishes);
         var fishList = new List<Transform>();
-        for (int i = 0; i < 22; i++) fishList.Add(UI("UIFish" + i, fishes.transform, 0, 0, 120, 70).transform);
+        for (int i = 0; i < 22; i++) fishList.Add(UI("UIFish" + i, fishes.transform, 0, 0, 80, 50).transform);
         uiFishes.fishesList = fishList.ToArray();
         var bubbles = new List<UIBubbleGift>();
         for (int i = 0; i < 3; i++)
         {
             int index = i;
             string n = "Bubble" + (i + 1);
-            GameObject b = UI(n, giftGo.transform, -400 + 400 * i, 0, 250, 250, false);
+            GameObject b = UI(n, giftGo.transform, -300 + 300 * i, 0, 110, 110, false);
             var bubble = Add<UIBubbleGift>(b);
             Add<Button>(b).onClick.AddListener(() => giftFishes.OnClick(index));
             bubble.spawnPoint = UI(n + "Spawn", b.transform, 0, 0, 10, 10, false).transform;
-            bubble.frames = new[] { Add<Image>(UI(n + "Closed", b.transform, 0, 0, 250, 250, false)), Add<Image>(UI(n + "Open", b.transform, 0, 0, 250, 250, false)) };
-            bubble.frames[0].sprite = Spr("BubbleClosed", 250, 250);
-            bubble.frames[1].sprite = Spr("BubbleOpen", 250, 250);
+            bubble.frames = new[] { Add<Image>(UI(n + "Closed", b.transform, 0, 0, 110, 110, false)), Add<Image>(UI(n + "Open", b.transform, 0, 0, 110, 110, false)) };
+            bubble.frames[0].sprite = Spr("BubbleClosed", 110, 110);
+            bubble.frames[1].sprite = Spr("BubbleOpen", 110, 110);
             bubbles.Add(bubble);
         }
         giftFishes.bubbles = bubbles.ToArray();

@@ -294,7 +294,7 @@ namespace UnityEngine
         // ---- the frame ----
         static Vector2 lastPointer;
         static bool wasPressed, uiPress, dragging;
-        static GameObject mouseTarget, pressed, downReceiver;
+        static GameObject mouseTarget, pressed, downReceiver, dragTarget;
         static UI.Button clickTarget;
 
         static IEnumerable<MonoBehaviour> Behaviours()
@@ -375,6 +375,10 @@ namespace UnityEngine
                     pressed = hit.gameObject;
                     downReceiver = Execute<IPointerDownHandler>(pressed, h => h.OnPointerDown(data));
                     clickTarget = hit.GetComponentInParent<UI.Button>();
+                    dragTarget = null;
+                    for (Transform t = pressed.tr; t != null && dragTarget == null; t = t.par)
+                        if (Handlers<IBeginDragHandler>(t.gameObject).Count + Handlers<IDragHandler>(t.gameObject).Count + Handlers<IEndDragHandler>(t.gameObject).Count > 0)
+                            dragTarget = t.gameObject;
                 }
                 else
                 {
@@ -391,14 +395,14 @@ namespace UnityEngine
             }
             else if (Input.pressed && wasPressed)
             {
-                if (uiPress && pressed != null && at != lastPointer)
+                if (uiPress && dragTarget != null && at != lastPointer)
                 {
                     if (!dragging)
                     {
                         dragging = true;
-                        Execute<IBeginDragHandler>(pressed, h => h.OnBeginDrag(data));
+                        Execute<IBeginDragHandler>(dragTarget, h => h.OnBeginDrag(data), false);
                     }
-                    Execute<IDragHandler>(pressed, h => h.OnDrag(data));
+                    Execute<IDragHandler>(dragTarget, h => h.OnDrag(data), false);
                 }
                 else if (!uiPress && mouseTarget != null) Send(mouseTarget, "OnMouseDrag");
             }
@@ -407,14 +411,14 @@ namespace UnityEngine
                 if (uiPress)
                 {
                     if (downReceiver != null) foreach (var h in Handlers<IPointerUpHandler>(downReceiver)) h.OnPointerUp(data);
-                    if (dragging && pressed != null) Execute<IEndDragHandler>(pressed, h => h.OnEndDrag(data));
+                    if (dragging && dragTarget != null) Execute<IEndDragHandler>(dragTarget, h => h.OnEndDrag(data), false);
                     UI.Graphic over = EventSystem.UIHits(at).FirstOrDefault();
                     UI.Button release = over == null ? null : over.GetComponentInParent<UI.Button>();
                     if (clickTarget != null && release == clickTarget && clickTarget.interactable && clickTarget.enabled && Live(clickTarget))
                         clickTarget.onClick.Invoke();
                 }
                 else if (mouseTarget != null) Send(mouseTarget, "OnMouseUp");
-                pressed = downReceiver = mouseTarget = null;
+                pressed = downReceiver = mouseTarget = dragTarget = null;
                 clickTarget = null;
             }
             wasPressed = Input.pressed;
@@ -424,10 +428,10 @@ namespace UnityEngine
         {
             return go.comps.OfType<T>().Where(h => !(h is Behaviour) || (((Behaviour)(object)h).enabled && Live((Component)(object)h))).ToList();
         }
-        /// <summary>Sends a UI event to the first object from the hit upward that handles it; returns that object.</summary>
-        static GameObject Execute<T>(GameObject from, Action<T> act)
+        /// <summary>Sends a UI event to the first object from the hit upward that handles it (or to that object only); returns it.</summary>
+        static GameObject Execute<T>(GameObject from, Action<T> act, bool upward = true)
         {
-            for (Transform t = from.tr; t != null; t = t.par)
+            for (Transform t = from.tr; t != null && (upward || t == from.tr); t = t.par)
             {
                 var hs = Handlers<T>(t.gameObject);
                 if (hs.Count == 0) continue;

@@ -105,7 +105,7 @@ namespace UnityEngine
         [NonSerialized] internal float time;
         [NonSerialized] Dictionary<string, bool> bools = new Dictionary<string, bool>();
 
-        public void Play(string stateName) { Enter(stateName); }
+        public void Play(string stateName) { if (!string.IsNullOrEmpty(stateName)) Enter(stateName); }
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo { state = current }; }
         public bool GetBool(string name) { bool b; return bools.TryGetValue(name, out b) && b; }
         public void SetBool(string name, bool value) { bools[name] = value; }
