@@ -98,6 +98,10 @@ public static class Player
         SpriteRenderer sr = go.GetComponent<SpriteRenderer>();
         if (sr != null)
             Host.Output("  sprite " + (sr.sprite == null ? "-" : sr.sprite.name) + (sr.enabled ? "" : " (hidden)") + " layer " + sr.sortingLayerName + " order " + sr.sortingOrder);
+        UnityEngine.UI.Image image = go.GetComponent<UnityEngine.UI.Image>();
+        if (image != null) Host.Output("  image " + (image.sprite == null ? "-" : image.sprite.name) + (image.enabled ? "" : " (hidden)"));
+        UnityEngine.UI.Text text = go.GetComponent<UnityEngine.UI.Text>();
+        if (text != null) Host.Output("  text " + text.text);
         Animator anim = go.GetComponent<Animator>();
         if (anim != null) Host.Output("  animator " + Host.StateOf(anim));
         var cols = Host.CollidersOf(go).Where(c => c.enabled).Select(c => c.GetType().Name).ToList();

@@ -116,6 +116,7 @@ public static partial class BeachScene
         BuildObjects();
         BuildMoreObjects();
         BuildFinds();
+        BuildAquarium();
         BuildCharacters();
         BuildToys();
 
@@ -222,7 +223,8 @@ public static partial class BeachScene
         go.Speed = 2;
     }
 
-    /// <summary>A thing to carry: sprite, InputManager and ObjectController (polygon, box and body), with its foot at y - h/2.</summary>
+    /// <summary>A thing to carry: sprite, InputManager and ObjectController (box and body, and a polygon, off until it is
+    /// picked up, that gives its foot at y - h/2).</summary>
     static GameObject Item(string name, Transform parent, float x, float y, float w, float h, params string[] placeIn)
     {
         GameObject item = Obj(name, parent, x, y);
@@ -230,6 +232,7 @@ public static partial class BeachScene
         Add<InputManager>(item);
         var oc = Add<ObjectController>(item);
         item.GetComponent<PolygonCollider2D>().points = Rect(w, h);
+        item.GetComponent<PolygonCollider2D>().enabled = false;
         item.GetComponent<BoxCollider2D>().size = new Vector2(w, h);
         oc.PlaceIn = placeIn.ToList();
         return item;

@@ -48,7 +48,7 @@ public static partial class BeachScene
         // 15. fishing
         GameObject pole = Item("FishingPole", beachObjects, 9, 1.5f, 0.3f, 2, "CharHandL", "CharHandR");
         var fishing = Add<FishingPole>(pole);
-        fishing.GenerateSpot = Obj("Bait", pole.transform, 9, 2.5f, -0.01f).transform;
+        fishing.GenerateSpot = Obj("Bait", pole.transform, 7.8f, 2.5f, -0.01f).transform;
         fishing.GenerateTimer = new Vector2(2, 4);
         fishing.FishingRodDown = Clip("Fishing Rod Down");
         fishing.FishingRodUp = Clip("Fishing Rod Up");

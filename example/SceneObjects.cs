@@ -34,6 +34,24 @@ public static partial class BeachScene
         generator2.Timer = 5;
     }
 
+    static void BuildAquarium()
+    {
+        // 17, 18. the gift's sounds and the aquarium's tank with a fish prefab that swims between its corners
+        foreach (string n in new[] { "Open Fish Tank Prize 1", "Open Fish Tank Prize 2", "Open Fish Tank Prize 3", "Select Fish Tank Prize" }) Clip(n);
+        GameObject tank = Obj("FishContainer", aquariumObjects, 200, 0.5f, -0.1f);
+        Show(tank, "FishTank", 12, 5, -100);
+        var container = Add<FishContainer>(tank);
+        container.TopLeft = Obj("TankTopLeft", tank.transform, 194, 3).transform;
+        container.TopRight = Obj("TankTopRight", tank.transform, 206, 3).transform;
+        container.BottomLeft = Obj("TankBottomLeft", tank.transform, 194, -2).transform;
+        container.BottomRight = Obj("TankBottomRight", tank.transform, 206, -2).transform;
+        GameObject fish = Prefab(Item("AquariumFish", null, 0, 0, 0.8f, 0.5f));
+        Add<Fish>(fish);
+        Animator swim = Anim(fish);
+        for (int i = 0; i < 22; i++) Host.State(swim, "fish_" + i, 1);
+        container.fishes = fish;
+    }
+
     static GameObject HeartPrefab(string name)
     {
         GameObject heart = Prefab(Obj(name, null, 0, 0));

@@ -31,7 +31,7 @@ public static partial class BeachScene
         GameObject crab = Obj("Crab", beachObjects, 20.3f, -0.5f, -0.2f);
         Show(crab, "Crab", 1, 0.6f);
         Box(crab, 1, 0.6f);
-        Anim(crab, ("Dance", 1, null));
+        Host.State(Anim(crab), "Dance", 1, null, (0.5f, "PlaySecondarySound"));
         var dance = Add<ClickPlayAnim>(crab);
         dance.TheAnimation = "Dance";
         dance.PlayForSec = 2;
@@ -69,6 +69,7 @@ public static partial class BeachScene
         cargo.tag = "Crane";
         cargo.layer = dropLayer;
         Box(cargo, 1.6f, 1);
+        Show(cargo, "CraneCargo", 1.6f, 0.3f, 100);
         var cargoBox = Add<ContainerController>(cargo);
         GameObject deck = Obj("CraneDeck", cargo.transform, -6, 0.3f, -0.01f);
         deck.tag = "Elevator";

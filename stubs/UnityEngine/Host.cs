@@ -45,7 +45,7 @@ namespace UnityEngine
         public static void Press() { Input.pressed = true; }
         public static void Release() { Input.pressed = false; }
         public static Vector2 PointerWorld { get { return Camera.main.ScreenToWorldPoint(Input.mousePosition); } }
-        public static void MarkAsset(GameObject go) { go.asset = true; }
+        public static void MarkAsset(GameObject go) { go.asset = true; version++; }
         public static void Seed(int seed) { Random.rng = new System.Random(seed); }
         public static void PrefsFile(string path) { PlayerPrefs.Open(path); }
         public static void Tilt(float x) { Input.tilt = new Vector3(x, 0, 0); }
@@ -79,15 +79,21 @@ namespace UnityEngine
             if (!layers.TryGetValue(name, out l)) layers[name] = l = 8 + layers.Count;
             return l;
         }
-        internal static void Register(GameObject go) { all.Add(go); roots.Add(go.tr); }
+        internal static void Register(GameObject go) { all.Add(go); roots.Add(go.tr); version++; }
 
         /// <summary>Active scene objects in hierarchy order (assets and inactive branches left out).</summary>
         internal static IEnumerable<GameObject> SceneObjects()
         {
+            if (cachedAt == version) return cached;
             var list = new List<GameObject>();
             foreach (Transform r in roots.ToList()) Walk(r, list);
-            return list;
+            cachedAt = version;
+            return cached = list;
         }
+        /// <summary>Bumped by every change to the hierarchy, activity or assets, so that the scene's list can be kept.</summary>
+        internal static int version;
+        static int cachedAt = -1;
+        static List<GameObject> cached;
         static void Walk(Transform t, List<GameObject> list)
         {
             GameObject go = t.gameObject;
@@ -97,7 +103,17 @@ namespace UnityEngine
         }
         internal static IEnumerable<Collider2D> Colliders()
         {
-            return SceneObjects().SelectMany(g => g.comps.OfType<Collider2D>()).Where(c => c.enabled);
+            return Components<Collider2D>().Where(c => c.enabled);
+        }
+        static Dictionary<Type, KeyValuePair<int, object>> byType = new Dictionary<Type, KeyValuePair<int, object>>();
+        /// <summary>The scene's components of a type, in hierarchy order (kept while the scene is unchanged).</summary>
+        internal static List<T> Components<T>()
+        {
+            KeyValuePair<int, object> kept;
+            if (byType.TryGetValue(typeof(T), out kept) && kept.Key == version) return (List<T>)kept.Value;
+            var list = SceneObjects().SelectMany(g => g.comps.OfType<T>()).ToList();
+            byType[typeof(T)] = new KeyValuePair<int, object>(version, list);
+            return list;
         }
 
         internal static MethodInfo Method(Type type, string name)
@@ -168,6 +184,7 @@ namespace UnityEngine
         internal static void DestroyNow(Object o)
         {
             if (o.destroyed) return;
+            version++;
             GameObject go = o as GameObject;
             if (go == null && o is Transform) go = ((Transform)o).gameObject;
             if (go != null)
@@ -212,6 +229,7 @@ namespace UnityEngine
             copy.name = source.name + "(Clone)";
             foreach (var pair in map.ToList())
                 if (pair.Key is Component) CopyFields((Component)pair.Key, (Component)pair.Value, map);
+            Transform.changes++;
             copy.tr.lp = source.tr.position;
             copy.tr.lrot = source.tr.rotation.ez;
             copy.tr.ls = source.tr.lossyScale;
@@ -299,7 +317,7 @@ namespace UnityEngine
 
         static IEnumerable<MonoBehaviour> Behaviours()
         {
-            return SceneObjects().SelectMany(g => g.comps.OfType<MonoBehaviour>()).ToList();
+            return Components<MonoBehaviour>();
         }
         static bool Live(Component c) { return !c.destroyed && c.gameObject.activeInHierarchy && !c.gameObject.IsAsset; }
 
@@ -340,8 +358,9 @@ namespace UnityEngine
             foreach (MonoBehaviour b in Behaviours()) if (b.started && b.enabled && Live(b)) Call(b, "LateUpdate");
             Camera cam = Camera.main;
             if (cam != null)
-                foreach (Renderer r in SceneObjects().SelectMany(g => g.comps.OfType<Renderer>()).ToList())
+                foreach (Renderer r in Components<Renderer>())
                 {
+                    if (!r.gameObject.comps.OfType<MonoBehaviour>().Any(b => Method(b.GetType(), "OnBecameVisible") != null || Method(b.GetType(), "OnBecameInvisible") != null)) continue;
                     bool seen = r.enabled && cam.Sees(r.bounds);
                     if (seen == r.visible) continue;
                     r.visible = seen;

@@ -76,6 +76,7 @@ namespace UnityEngine
             if (active == value) return;
             bool was = activeInHierarchy;
             active = value;
+            Host.version++;
             Host.ActiveChanged(this, was);
         }
 
@@ -87,6 +88,7 @@ namespace UnityEngine
             var c = (Component)Activator.CreateInstance(type, true);
             c.gameObject = this;
             comps.Add(c);
+            Host.version++;
             Host.Added(c);
             return c;
         }

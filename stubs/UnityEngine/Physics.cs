@@ -109,6 +109,7 @@ namespace UnityEngine
             {
                 if ((layerMask & (1 << c.gameObject.layer)) == 0) continue;
                 Vector2[] shape = c.WorldShape();
+                if (!Geometry.BoxMeets(shape, a, b)) continue;
                 if (c.Closed && Geometry.Inside(shape, a)) { hits.Add(new RaycastHit2D { col = c, at = a, dist = 0 }); continue; }
                 float t = Geometry.FirstCrossing(shape, c.Closed, a, b);
                 if (t <= 1f)
@@ -123,10 +124,11 @@ namespace UnityEngine
         /// <summary>One physics step: bodies that are not kinematic fall, and new overlaps with triggers send OnTriggerEnter2D.</summary>
         internal static void Step(float dt)
         {
-            var colliders = Host.Colliders().ToList();
-            foreach (Rigidbody2D body in Host.SceneObjects().SelectMany(g => g.comps.OfType<Rigidbody2D>()).ToList())
+            List<Collider2D> colliders = null;
+            foreach (Rigidbody2D body in Host.Components<Rigidbody2D>().ToList())
             {
                 if (body.kinematic || body.destroyed) continue;
+                if (colliders == null) colliders = Host.Colliders().ToList();
                 body.velocityY -= 9.81f * body.gravity * dt;
                 var own = colliders.Where(c => c.attachedRigidbody == body).ToList();
                 Fall(body, own, colliders, body.velocityY * dt);
@@ -176,6 +178,13 @@ namespace UnityEngine
 
     static class Geometry
     {
+        internal static bool BoxMeets(Vector2[] shape, Vector2 a, Vector2 b)
+        {
+            float x0 = float.MaxValue, x1 = float.MinValue, y0 = float.MaxValue, y1 = float.MinValue;
+            foreach (Vector2 p in shape) { x0 = Math.Min(x0, p.x); x1 = Math.Max(x1, p.x); y0 = Math.Min(y0, p.y); y1 = Math.Max(y1, p.y); }
+            return Math.Max(a.x, b.x) >= x0 && Math.Min(a.x, b.x) <= x1 && Math.Max(a.y, b.y) >= y0 && Math.Min(a.y, b.y) <= y1;
+        }
+
         internal static bool Inside(Vector2[] poly, Vector2 p)
         {
             bool inside = false;

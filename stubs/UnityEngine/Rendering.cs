@@ -11,12 +11,16 @@ namespace UnityEngine
         public float orthographicSize = 5f;
         public float farClipPlane { get; set; } = 1000f;
         public float aspect { get { return (float)Screen.width / Screen.height; } }
+        static Camera mainCamera;
+        static int foundAt = -1;
         public static Camera main
         {
             get
             {
+                if (foundAt == Host.version && mainCamera != null && mainCamera.tag == "MainCamera") return mainCamera;
                 var cams = Host.SceneObjects().SelectMany(g => g.comps.OfType<Camera>()).ToList();
-                return cams.FirstOrDefault(c => c.tag == "MainCamera") ?? cams.FirstOrDefault();
+                foundAt = Host.version;
+                return mainCamera = cams.FirstOrDefault(c => c.tag == "MainCamera") ?? cams.FirstOrDefault();
             }
         }
         public Vector3 ScreenToWorldPoint(Vector3 p)
@@ -105,7 +109,7 @@ namespace UnityEngine
         [NonSerialized] internal float time;
         [NonSerialized] Dictionary<string, bool> bools = new Dictionary<string, bool>();
 
-        public void Play(string stateName) { if (!string.IsNullOrEmpty(stateName)) Enter(stateName); }
+        public void Play(string stateName) { if (!string.IsNullOrEmpty(stateName) && stateName != current) Enter(stateName); }
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo { state = current }; }
         public bool GetBool(string name) { bool b; return bools.TryGetValue(name, out b) && b; }
         public void SetBool(string name, bool value) { bools[name] = value; }

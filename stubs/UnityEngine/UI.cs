@@ -111,7 +111,7 @@ namespace UnityEngine.EventSystems
             Camera cam = Camera.main;
             if (cam == null) return new List<UI.Graphic>();
             Vector2 world = cam.ScreenToWorldPoint(screenPoint);
-            return Host.SceneObjects().SelectMany(g => g.comps.OfType<UI.Graphic>())
+            return Host.Components<UI.Graphic>()
                 .Where(g => g.enabled && g.raycastTarget && g.transform is RectTransform && ((RectTransform)g.transform).Contains(world))
                 .Reverse().ToList();
         }

@@ -235,7 +235,7 @@ namespace Zalmera
                         else if (CS.CharPosition == CharacterSocket.sType.SITTING)
                             ChangeStateTo(StanceType.SITTING);
 
-                        else if (CS.CharPosition == CharacterSocket.sType.SITTING)
+                        else if (CS.CharPosition == CharacterSocket.sType.SLEEPING)
                             ChangeStateTo(StanceType.SLEEPING);
                     }
                 }
