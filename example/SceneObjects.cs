@@ -69,7 +69,7 @@ public static partial class BeachScene
     static void BuildMoreObjects()
     {
         // 2. containers: a basket that takes many, a boat that takes one
-        GameObject basket = Obj("Basket", beachObjects, 16.5f, -2.3f, -0.1f);
+        GameObject basket = Obj("Basket", beachObjects, 16.5f, -2.3f, 0.1f);
         basket.tag = "Basket";
         Show(basket, "Basket", 1.2f, 0.8f);
         Box(basket, 1.2f, 0.8f);
@@ -77,7 +77,7 @@ public static partial class BeachScene
         Add<Basket>(basket);
         Item("Apple", beachObjects, 11.5f, 1.8f, 0.4f, 0.4f, "Basket");
         Item("Pear", beachObjects, 12.5f, 1.8f, 0.4f, 0.5f, "Basket");
-        GameObject boat = Obj("Boat", beachObjects, -9, -0.3f, -0.1f);
+        GameObject boat = Obj("Boat", beachObjects, -9, -0.3f, 0.1f);
         boat.tag = "Boat";
         var hull = Show(boat, "Boat", 3, 1, 50);
         Box(boat, 3, 1);
@@ -86,9 +86,10 @@ public static partial class BeachScene
         boatBox.GetSortingOrder = hull;
         Add<BoatContaier>(boat);
         Item("Oar", beachObjects, -9, 4, 0.3f, 1, "Boat");
+        Item("Fender", beachObjects, -7.5f, 4, 0.5f, 0.5f, "Boat");
 
         // 3. trash for hearts
-        GameObject can = Obj("GarbageCan", beachObjects, 38, -0.5f, -0.1f);
+        GameObject can = Obj("GarbageCan", beachObjects, 38, -0.5f, 0.1f);
         can.tag = "GarbageCan";
         Show(can, "GarbageCan", 1, 1.4f);
         Box(can, 1, 1.4f);
@@ -179,8 +180,8 @@ public static partial class BeachScene
         Clip("Drinking from Container");
 
         // 12. spawners: shells one after the other, a starfish at random once the last is gone
-        GameObject pink = Prefab(Item("ShellPink", null, 0, 0, 0.4f, 0.3f));
-        GameObject blue = Prefab(Item("ShellBlue", null, 0, 0, 0.4f, 0.3f));
+        GameObject pink = Prefab(Item("ShellPink", null, 0, 0, 0.4f, 0.3f, "CharHandL", "CharHandR"));
+        GameObject blue = Prefab(Item("ShellBlue", null, 0, 0, 0.4f, 0.3f, "CharHandL", "CharHandR"));
         foreach (GameObject s in new[] { pink, blue })
         {
             Add<SpawnedElementController>(s).DestroyAfter = 5;
