@@ -103,10 +103,10 @@ public static partial class BeachScene
         gm.GroundColider = sand.GetComponent<PolygonCollider2D>();
 
         Arrow("ArrowPlay", title, 105, 0, beach, AlignPos.center);
-        Arrow("ArrowToSea", beach, 8, 5, beach, AlignPos.left);
+        Arrow("ArrowToSea", beach, 8, 3, beach, AlignPos.left);
         Arrow("ArrowToShore", beach, 2.5f, 5, beach, AlignPos.center);
-        Arrow("ArrowToSand", beach, 20.5f, 5, beach, AlignPos.right);
-        Arrow("ArrowBackToShore", beach, 26, 5, beach, AlignPos.center);
+        Arrow("ArrowToSand", beach, 20.5f, 4, beach, AlignPos.right);
+        Arrow("ArrowBackToShore", beach, 26, 4, beach, AlignPos.center);
         Arrow("ArrowToAquarium", beach, 38.3f, 5, aquarium, AlignPos.center);
         Arrow("ArrowToUnderWater", beach, -10, 5, underWater, AlignPos.left);
         Arrow("ArrowBackToBeach", aquarium, 193.5f, 3, beach, AlignPos.right);

@@ -17,11 +17,11 @@ public static partial class BeachScene
         }
         Clip("Parasol - Open");
         Clip("Parasol - Close");
-        GameObject flag = Obj("Flag", beachObjects, 19.8f, 3.5f, -0.2f);
+        GameObject flag = Obj("Flag", beachObjects, 19.5f, 3.5f, -0.2f);
         Show(flag, "FlagPole", 0.8f, 2);
         Box(flag, 0.8f, 2);
         Add<CicleBetweenChilds>(flag);
-        foreach (string colour in new[] { "FlagRed", "FlagBlue", "FlagGreen" }) Show(Obj(colour, flag.transform, 19.8f, 4.2f, -0.01f), colour, 0.6f, 0.4f);
+        foreach (string colour in new[] { "FlagRed", "FlagBlue", "FlagGreen" }) Show(Obj(colour, flag.transform, 19.5f, 4.2f, -0.01f), colour, 0.6f, 0.4f);
         GameObject shell = Obj("BubbleShell", underWaterObjects, 0, -11, -0.2f);
         Show(shell, "BubbleShell", 1, 0.8f);
         Box(shell, 1, 0.8f);

@@ -15,6 +15,7 @@ static class Beach
     {
         Lines = new List<string>();
         Host.Output = Lines.Add;
+        Host.Release();
         BeachScene.Start(prefs, seed, games);
         Do("wait 0.2");
     }

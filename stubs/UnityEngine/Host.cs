@@ -31,6 +31,8 @@ namespace UnityEngine
         public static void LoadLevel(string name)
         {
             foreach (GameObject go in all.ToList()) if (!go.destroyed && go.tr.par == null) DestroyNow(go);
+            pressed = downReceiver = mouseTarget = dragTarget = null;
+            clickTarget = null;
             levelName = name;
             Print("[level] " + name);
             building = true;
