@@ -73,7 +73,7 @@ public static partial class BeachScene
         GameObject giftGo = UI("GiftFishes", canvas, 0, 380, 720, 120, false);
         var giftFishes = Add<UIGiftFishes>(giftGo);
         Anim(giftGo, ("show", 0.5f, null), ("hide", 0.5f, null));
-        GameObject fishes = UI("UIFishes", giftGo.transform, 0, 0, 100, 100, false);
+        GameObject fishes = UI("UIFishes", giftGo.transform, 0, -100, 100, 100, false);
         var uiFishes = Add<UIFishes>(fishes);
         var fishList = new List<Transform>();
         for (int i = 0; i < 22; i++) fishList.Add(UI("UIFish" + i, fishes.transform, 0, 0, 80, 50).transform);

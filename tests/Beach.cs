@@ -44,4 +44,9 @@ static class Beach
     /// <summary>A position as a command's target.</summary>
     public static string At(Vector3 p, float dy = 0) { return string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0},{1}", p.x, p.y + dy); }
     public static Transform Child(string parent, int index = 0) { return Get(parent).transform.GetChild(index); }
+    public static void Near(float x, float y, Vector3 actual)
+    {
+        Assert.Equal(x, actual.x, 0.01);
+        Assert.Equal(y, actual.y, 0.01);
+    }
 }
