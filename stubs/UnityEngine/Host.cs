@@ -38,8 +38,7 @@ namespace UnityEngine
             building = true;
             try { levels[name](); }
             finally { building = false; }
-            foreach (GameObject go in SceneObjects().ToList())
-                foreach (Component c in go.comps.ToList()) Awake(c);
+            foreach (Component c in SceneObjects().SelectMany(go => go.comps).OrderBy(c => c.id).ToList()) Awake(c);
         }
         public static void Step(int frames = 1) { for (int i = 0; i < frames; i++) Frame(); }
         public static void Wait(float seconds) { Step((int)Math.Round(seconds / DeltaTime)); }
