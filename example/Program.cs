@@ -15,6 +15,7 @@ public static class Program
             else { Console.Error.WriteLine("usage: example [--prefs FILE] [--seed N]"); return 2; }
         }
         BeachScene.Start(prefs, seed);
+        UnityEngine.Host.Step();
         string line;
         while ((line = Console.ReadLine()) != null && line.Trim() != "quit") Player.Run(line);
         return 0;
