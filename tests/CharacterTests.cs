@@ -119,12 +119,18 @@ public class CharacterTests
         Assert.True(Get<Rigidbody2D>("Swimsuit").isKinematic);
     }
 
-    [Fact]
-    public void Fishing()
+    /// <summary>The boy, with the pole in his right hand, seated on the fishing spot.</summary>
+    static void StartFishing()
     {
         Start();
         ToShore();
         Do("drag FishingPole " + At(Pos("BoyHandR"), -1), "drag Boy 14,0");
+    }
+
+    [Fact]
+    public void Fishing()
+    {
+        StartFishing();
         Assert.Equal("FishingSpot", Parent("Boy"));
         Assert.Equal("LowerBate", State("FishingPole"));
         Assert.Equal(1, Heard("Fishing Rod Down"));
@@ -143,9 +149,7 @@ public class CharacterTests
     [Fact]
     public void TheCatchIsGarbageOrAFishWithAnUnusedSkin()
     {
-        Start();
-        ToShore();
-        Do("drag FishingPole " + At(Pos("BoyHandR"), -1), "drag Boy 14,0");
+        StartFishing();
         var skins = new List<string>();
         var kinds = new HashSet<string>();
         for (int i = 0; i < 8; i++)

@@ -170,15 +170,17 @@ namespace UnityEngine
         {
             bool now = go.activeInHierarchy;
             if (was == now || go.IsAsset) return;
-            var subtree = new List<GameObject>();
-            Walk(go.tr, subtree);
             if (!now)
-            {
-                foreach (Transform t in new Component[] { go.tr }.Concat(go.tr.GetComponentsInChildren<Transform>(true)).Cast<Transform>())
-                    foreach (MonoBehaviour b in t.gameObject.comps.OfType<MonoBehaviour>()) b.StopAllCoroutines();
-            }
+                foreach (MonoBehaviour b in go.tr.GetComponentsInChildren<MonoBehaviour>(true)) b.StopAllCoroutines();
             else if (!building)
-                foreach (GameObject g in subtree) foreach (Component c in g.comps.ToList()) Awake(c);
+                AwakeBranch(go.tr);
+        }
+        /// <summary>Awakes the components of an active branch that have not been awoken yet.</summary>
+        static void AwakeBranch(Transform root)
+        {
+            var list = new List<GameObject>();
+            Walk(root, list);
+            foreach (GameObject g in list) foreach (Component c in g.comps.ToList()) Awake(c);
         }
 
         internal static void DestroyLater(Object o) { if (!toDestroy.Contains(o)) toDestroy.Add(o); }
@@ -235,12 +237,7 @@ namespace UnityEngine
             copy.tr.lrot = source.tr.rotation.ez;
             copy.tr.ls = source.tr.lossyScale;
             if (parent != null) copy.tr.SetParent(parent, false);
-            if (!building && copy.activeInHierarchy)
-            {
-                var list = new List<GameObject>();
-                Walk(copy.tr, list);
-                foreach (GameObject g in list) foreach (Component c in g.comps.ToList()) Awake(c);
-            }
+            if (!building && copy.activeInHierarchy) AwakeBranch(copy.tr);
             return (T)map[original];
         }
         static GameObject CloneTree(GameObject source, Dictionary<object, object> map)

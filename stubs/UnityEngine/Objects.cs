@@ -43,7 +43,7 @@ namespace UnityEngine
         public static void DestroyImmediate(Object obj) { if (obj != null) Host.DestroyNow(obj); }
         public static T[] FindObjectsOfType<T>() where T : Object
         {
-            return Host.SceneObjects().SelectMany(go => go.comps.OfType<T>()).ToArray();
+            return Host.Components<T>().ToArray();
         }
     }
 

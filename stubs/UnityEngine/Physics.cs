@@ -18,7 +18,6 @@ namespace UnityEngine
             return LocalShape.Select(p => (Vector2)transform.TransformPoint(new Vector3(p.x + off.x, p.y + off.y, 0))).ToArray();
         }
         internal Rigidbody2D attachedRigidbody { get { return GetComponentInParent<Rigidbody2D>(); } }
-        internal bool Live { get { return enabled && !destroyed && gameObject.activeInHierarchy && !gameObject.IsAsset; } }
 
         public bool OverlapPoint(Vector2 point) { return Closed && Geometry.Inside(WorldShape(), point); }
     }
@@ -81,7 +80,7 @@ namespace UnityEngine
         public Transform transform { get { return col != null ? col.transform : null; } }
     }
 
-    public partial class Physics2D
+    public class Physics2D
     {
         internal const int DefaultRaycastLayers = ~(1 << 2);
 
@@ -135,10 +134,8 @@ namespace UnityEngine
                 var now = new HashSet<Collider2D>();
                 foreach (Collider2D other in colliders)
                 {
-                    if (own.Contains(other) || other.attachedRigidbody == body) continue;
-                    Vector2[] otherShape = other.WorldShape();
-                    foreach (Collider2D mine in own)
-                        if ((mine.trigger || other.trigger) && Geometry.Overlap(mine.WorldShape(), mine.Closed, otherShape, other.Closed)) { now.Add(other); break; }
+                    if (own.Contains(other)) continue;
+                    if (own.Any(mine => (mine.trigger || other.trigger) && Touch(mine, other))) now.Add(other);
                 }
                 foreach (Collider2D other in now.Where(o => !body.touching.Contains(o)).ToList())
                 {
@@ -150,10 +147,7 @@ namespace UnityEngine
                 if (!body.kinematic) body.touching = now;
             }
         }
-    }
 
-    public partial class Physics2D
-    {
         /// <summary>Moves a falling body down in small steps; it rests where a solid collider of its own meets a new solid one.</summary>
         static void Fall(Rigidbody2D body, List<Collider2D> own, List<Collider2D> colliders, float dy)
         {
