@@ -182,16 +182,14 @@ public static partial class BeachScene
         // 12. spawners: shells one after the other, a starfish at random once the last is gone
         GameObject pink = Prefab(Item("ShellPink", null, 0, 0, 0.4f, 0.3f, "CharHandL", "CharHandR"));
         GameObject blue = Prefab(Item("ShellBlue", null, 0, 0, 0.4f, 0.3f, "CharHandL", "CharHandR"));
-        foreach (GameObject s in new[] { pink, blue })
+        GameObject star = Prefab(Item("Starfish", null, 0, 0, 0.5f, 0.5f));
+        GameObject starRed = Prefab(Item("StarfishRed", null, 0, 0, 0.5f, 0.5f));
+        foreach (GameObject s in new[] { pink, blue, star, starRed })
         {
             Add<SpawnedElementController>(s).DestroyAfter = 5;
             Host.State(Anim(s), "Destroy", 0.5f, null, (0.5f, "DestroyObject"));
         }
         Spawner("ShellSpawner", 12.5f, 3.5f, 2, 3, pink, blue);
-        GameObject star = Prefab(Item("Starfish", null, 0, 0, 0.5f, 0.5f));
-        Add<SpawnedElementController>(star);
-        GameObject starRed = Prefab(Item("StarfishRed", null, 0, 0, 0.5f, 0.5f));
-        Add<SpawnedElementController>(starRed);
         SpawnController stars = Spawner("StarfishSpawner", 14, 3.5f, 2, 0, star, starRed);
         stars.SpawnOnDestroyed = true;
         stars.RandomOne = true;

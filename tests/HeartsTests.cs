@@ -163,6 +163,8 @@ public class HeartsTests
         Assert.Equal("Title", GameManager.Instance.CurrentRoom.name);
         Near(100, 0, Pos("Main Camera"));
         Assert.True(Get("ButtonReset").activeSelf);
+        Do("tap ArrowPlay", "wait 1", "tap ButtonHome", "tap ArrowToSand", "wait 2");
+        Near(32.44f, 2, Pos("Main Camera"));
     }
 
     [Fact]

@@ -248,8 +248,14 @@ public class WorldTests
     {
         Start();
         ToShore();
+        string first = Child("StarfishSpawner").name;
         Do("drag " + At(Child("StarfishSpawner").position) + " 17,3", "wait 3");
         Assert.Equal(0, Get("StarfishSpawner").transform.childCount);
+        Do("wait 2.8");
+        Assert.Contains("[anim] " + first + ": Destroy", Lines);
+        Assert.False(Exists(first));
+        Do("wait 2");
+        Assert.Equal(1, Get("StarfishSpawner").transform.childCount);
     }
 
     [Fact]

@@ -12,6 +12,7 @@ public class CameraControll : MonoBehaviour {
 	public Vector2 CamTopLeft, CamTopRight, CamBottomLeft;
 
 	Camera cam;
+	Coroutine move;
 
 	void Awake () {
 		Instance = this;
@@ -39,8 +40,8 @@ public class CameraControll : MonoBehaviour {
 
 	public void MoveCameraToRoom (Transform room, AlignPos align, float speed) {
 		GameManager.Instance.CurrentRoom = room;
-		StopCoroutine ("YMove");
-		StartCoroutine (YMove (RoomPosition (room, align), speed));
+		if (move != null) StopCoroutine (move);
+		move = StartCoroutine (YMove (RoomPosition (room, align), speed));
 	}
 
 	IEnumerator YMove (Vector3 target, float speed) {
