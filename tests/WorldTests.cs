@@ -250,6 +250,7 @@ public class WorldTests
         ToShore();
         string first = Child("StarfishSpawner").name;
         Do("drag " + At(Child("StarfishSpawner").position) + " 17,3", "wait 3");
+        Assert.True(Exists(first));
         Assert.Equal(0, Get("StarfishSpawner").transform.childCount);
         Do("wait 2.8");
         Assert.Contains("[anim] " + first + ": Destroy", Lines);
