@@ -101,6 +101,7 @@ public static partial class BeachScene
         foreach (string n in new[] { "Fill Trash Can 1", "Fill Trash Can 2", "Fill Trash Can 3", "Fill Trash Can 4 - Full" }) Clip(n);
         string[] garbage = { "SodaCan", "Wrapper", "PlasticBag", "OldBottle", "Straw" };
         for (int i = 0; i < garbage.Length; i++) Item(garbage[i], beachObjects, 25.6f + 0.8f * i, 1.2f, 0.5f, 0.5f, "GarbageCan").tag = "Garbage";
+        Item("Napkin", beachObjects, 25.6f, 2.1f, 0.5f, 0.5f, "GarbageCan").tag = "Garbage";
 
         // 7. water: a ball that floats, a stone that sinks, a swim ring for the ice-cream zone
         Add<InWaterController>(Item("Ball", beachObjects, 16, 3.5f, 0.7f, 0.7f)).Buoyancy = 0.5f;

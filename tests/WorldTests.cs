@@ -95,10 +95,13 @@ public class WorldTests
         Assert.False(Exists("SodaCan"));
         Assert.False(Exists("TrashHeart(Clone)"));
         float turned = Get("TrashDial").transform.eulerAngles.z;
-        Assert.Equal(360 - 3 * 57, turned, 1);
-        Do("drag OldBottle 38,-1.5", "wait 2");
+        Assert.Equal(360 - 3 * 57.5f, turned, 1);
+        // the two dropped while the dial turns back are the 1st and 2nd of the next four
+        Do("drag OldBottle 38,-1.5", "press Straw", "move 38,-1.5", "release", "press Napkin", "move 38,-1.5", "release", "wait 2");
         Assert.Equal(1, Heard("Fill Trash Can 4 - Full"));
-        Assert.Equal(0, Get("TrashDial").transform.eulerAngles.z % 360, 1);
+        Assert.Equal(2, Heard("Fill Trash Can 1"));
+        Assert.Equal(2, Heard("Fill Trash Can 2"));
+        Assert.Equal(360 - 2 * 57.5f, Get("TrashDial").transform.eulerAngles.z, 1);
         Assert.Equal(Pos("GarbageCan").y + 3, Pos("TrashHeart(Clone)").y, 2);
     }
 
@@ -156,6 +159,8 @@ public class WorldTests
         ToSand();
         Do("press Shovel", "wait 0.2", "move 35.5,-2.2", "hold 0.5");
         Assert.True(Get<SpriteRenderer>("ShovelSand").enabled);
+        Do("move 37.2,2.3", "wait 0.05", "move 37.2,12", "hold 0.5");
+        Assert.True(Get<SpriteRenderer>("ShovelSand").enabled);
         Do("move 37.2,2.3", "hold 0.5");
         Assert.False(Get<SpriteRenderer>("ShovelSand").enabled);
         Assert.True(Get<SpriteRenderer>("BucketStage1").enabled);
@@ -187,6 +192,16 @@ public class WorldTests
     }
 
     [Fact]
+    public void FoodIsEatenOverAnyOfItsEatingAreas()
+    {
+        Start();
+        ToShore();
+        Get<ConsumableController>("IceCream(Clone)").EatingAreas.Add("CharHats");
+        Do("press IceCream(Clone)", "wait 0.2", "move 18,-1.6", "hold 1.2");
+        Assert.Equal(1, Heard("Eating 1"));
+    }
+
+    [Fact]
     public void FoodNotAtItsLastStageIsNotDestroyedOnRelease()
     {
         Start();
@@ -208,8 +223,10 @@ public class WorldTests
         Assert.Equal("Default", State("Glass"));
         Do("hold 1");
         Assert.Equal("orange", State("Glass"));
-        Do("move 33,5.5", "release", "wait 0.5");
+        Do("move 33,5.5", "hold 0.2");
         Assert.Equal("Jug", Parent("JugSpout"));
+        Assert.Equal("Default", State("Jug"));
+        Do("release", "wait 0.5");
         Do("press Glass", "wait 0.2", "move 29.5,-1.6", "hold 1.3");
         Assert.Equal(1, Heard("Drinking from Container"));
         Assert.Equal("Default", State("Glass"));

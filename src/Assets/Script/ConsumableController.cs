@@ -47,7 +47,7 @@ namespace Zalmera
 					if (OC.NowHoveringOver [0].tag == Tag && !SentTick) {
 						Invoke ("InvokeChangeState", EatingSpeed);
 						SentTick = true;
-					} else if (OC.NowHoveringOver [0].tag != Tag) {
+					} else if (!EatingAreas.Contains (OC.NowHoveringOver [0].tag)) {
 						CancelInvoke ("InvokeChangeState");
 						SentTick = false;
 					}

@@ -41,6 +41,7 @@ public class FillCup : MonoBehaviour {
 		if (Hovering.Count > 0) {
 			HoveringOver = Hovering[0];
 		} else {
+			resetState();
 			return;
 		}
 
@@ -58,7 +59,6 @@ public class FillCup : MonoBehaviour {
 			Found = true;
 
 			transform.GetComponent<Animator>().Play(FoundAnimation);
-			Invoke("FoundAnimationFinished",1f);
 		}
 
 		if (Found) {
@@ -69,6 +69,7 @@ public class FillCup : MonoBehaviour {
 				StartedPouring = true;
 				AC.Stop();
 				AC.Play();
+				Invoke("FoundAnimationFinished",1f);
 
 			}
 
@@ -87,6 +88,8 @@ public class FillCup : MonoBehaviour {
 
 		transform.GetComponent<Animator>().Play("Default");
 		CancelInvoke("FoundAnimationFinished");
+		AC.Stop();
+		StartedPouring = false;
 	}
 
 	void FoundAnimationFinished () {

@@ -19,7 +19,7 @@ public class GarbageCan : MonoBehaviour {
 	void Start () {
 		Working = false;
 		Queue   = 0;
-		RotationAngle = 230 / GarbageNeeded;
+		RotationAngle = 230f / GarbageNeeded;
 	}
 
 	void LateUpdate () {
@@ -37,17 +37,18 @@ public class GarbageCan : MonoBehaviour {
 
 	IEnumerator TurnDial () {
 		Next = false;
+		int Item = GarbageCount - Queue + 1;	// the item this turn is for; later ones wait in the queue
 		
-		if (GarbageCount % 4 == 1) {
+		if (Item % 4 == 1) {
 			SoundManager.Instance.Play(SoundManager.SoundType.Effect, "Fill Trash Can 1");
 		}
-		if (GarbageCount % 4 == 2) {
+		if (Item % 4 == 2) {
 			SoundManager.Instance.Play(SoundManager.SoundType.Effect, "Fill Trash Can 2");
 		}
-		if (GarbageCount % 4 == 3) {
+		if (Item % 4 == 3) {
 			SoundManager.Instance.Play(SoundManager.SoundType.Effect, "Fill Trash Can 3");
 		}
-		if (GarbageCount % 4 == 0) {
+		if (Item % 4 == 0) {
 			SoundManager.Instance.Play(SoundManager.SoundType.Effect, "Fill Trash Can 4 - Full");
 		}
 
@@ -61,7 +62,7 @@ public class GarbageCan : MonoBehaviour {
 			yield return null;
 		}
 
-		if (GarbageCount % GarbageNeeded == 0) {
+		if (Item % GarbageNeeded == 0) {
 			StartCoroutine(ResetDial());
 			GenerateHeart();
 		} else {

@@ -87,6 +87,10 @@ namespace Zalmera
                     FillingShovel = false;
                 }
             }
+            else
+            {
+                HandleObjectMouseUp();  // over nothing: what was pending is dropped, as on release
+            }
             MousePosition = OC.MousePos;
         }
 
