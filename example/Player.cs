@@ -38,7 +38,7 @@ public static class Player
                 default: throw new ArgumentException("unknown command '" + words[0] + "'");
             }
         }
-        catch (ArgumentException e) { Host.Output("error: " + e.Message); }
+        catch (Exception e) when (e is ArgumentException || e is FormatException) { Host.Output("error: " + e.Message); }
     }
 
     static float Seconds(string s)

@@ -23,6 +23,8 @@ public class MenuTests
         Assert.Contains("[analytics] Characters", Lines);
         Do("tap ButtonMenu", "wait 0.5");
         Assert.Equal("Default", State("MenuCharacters"));
+        Do("wait 10");
+        Assert.Equal(1, Lines.Count(l => l == "[anim] MenuCharacters: SlideOut"));
         Do("press UI_Dad", "wait 0.2", "move 16.7,-1.3", "release", "wait 0.5");
         Near(16.7f, -1.3f, Pos("Dad"));
         Assert.False(Shown("UI_Dad"));

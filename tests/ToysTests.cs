@@ -135,6 +135,8 @@ public class ToysTests
         Assert.Contains("[anim] Shark: Surface", Lines);
         Assert.Contains(Lines, l => l.StartsWith("[anim] SharkUnderWater: sharkpatrol"));
         Assert.Equal(1, Heard("Shark in Water v2"));
+        Player.Run("tilt level");
+        Assert.Contains(Lines, l => l.StartsWith("error:"));
     }
 
     [Fact]
