@@ -1,4 +1,6 @@
+using System.Collections;
 using System.Collections.Generic;
+using System.Threading.Tasks;
 using UnityEngine;
 
 namespace Parse {
@@ -37,9 +39,22 @@ public class ParseController : Singleton<ParseController> {
 	}
 
 	public void GetCrossMarketingObjects () {
-		foreach (ParseObject row in ParseObject.GetQuery ("games_id").FindAsync ().Result) {
+		StopCoroutine ("YGetCrossMarketingObjects");
+		StartCoroutine ("YGetCrossMarketingObjects");
+	}
+
+	/// <summary>
+	/// Waits for the query over frames, so that a slow backend does not hold the game; a failed query gives no games.
+	/// </summary>
+	IEnumerator YGetCrossMarketingObjects () {
+		Task<IEnumerable<ParseObject>> query = ParseObject.GetQuery ("games_id").FindAsync ();
+		while (!query.IsCompleted) yield return null;
+		if (query.IsFaulted || query.IsCanceled) yield break;
+		foreach (ParseObject row in query.Result) {
 			games_id game = new games_id { game_id = row.Get<int> ("game_id"), store_link = row.Get<string> ("store_link") };
-			Sprite icon = Sprite.Create (row.Get<ParseFile> ("icon").Name);
+			// a blank texture: the icon's image lies on the Parse file server
+			Sprite icon = Sprite.Create (new Texture2D (2, 2), new Rect (0, 0, 2, 2), new Vector2 (0.5f, 0.5f));
+			icon.name = row.Get<ParseFile> ("icon").Name;
 			gamesIds.Add (game);
 			Icons.Add (icon);
 			if (row.ContainsKey ("banner") && row.Get<bool> ("banner")) {
@@ -48,7 +63,7 @@ public class ParseController : Singleton<ParseController> {
 				if (OnDownloadedBanner != null) OnDownloadedBanner (icon, game);
 			}
 		}
-		if (gamesIds.Count == 0) return;
+		if (gamesIds.Count == 0) yield break;
 		IconsDownloaded = true;
 		if (OnDownloadedIcons != null) OnDownloadedIcons (Icons, gamesIds);
 	}

@@ -13,7 +13,8 @@ public class AudioController : MonoBehaviour {
 
 	AudioSource Source {
 		get {
-			if (source == null) source = GetComponent<AudioSource> () ?? gameObject.AddComponent<AudioSource> ();
+			if (source == null) source = GetComponent<AudioSource> ();
+			if (source == null) source = gameObject.AddComponent<AudioSource> ();
 			return source;
 		}
 	}

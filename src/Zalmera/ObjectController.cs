@@ -147,6 +147,7 @@ public class ObjectController : MonoBehaviour {
 		objRB2D.isKinematic = true;
 		HoldingObject = true;
 		IsItATap = true;
+		Invoke ("CheckIfTapped", 0.1f);
 		IsInHand = true;
 		GetActiveElement ();
 		DragThis.position = new Vector3 (DragThis.position.x, DragThis.position.y, DragThis.position.z);
@@ -203,7 +204,7 @@ public class ObjectController : MonoBehaviour {
 		{
 			transform.GetComponent<InWaterController>().DisableWater = false;
 		}
-		if (NowHoveringOver.Count > 0 && NowHoveringOver[0].tag == "IceCream") {
+		if (NowHoveringOver.Count > 0 && NowHoveringOver[0].tag == "IceCream" && transform.GetComponent<InWaterController>() != null) {
 			transform.GetComponent<InWaterController>().DisableWater = true;
 		}
 		if (InitClick == MousePos && transform.GetComponent<ContainerController>() == null) {
@@ -249,7 +250,7 @@ public class ObjectController : MonoBehaviour {
 		}
 
 		foreach (Transform t2 in NowHoveringOver) {
-			if (PlaceIn.Contains (t2.tag)) {
+			if (PlaceIn.Contains (t2.tag) && t2.GetComponent<ContainerController> () != null) {
 				t2.GetComponent<ContainerController> ().PlaceItInThis (DragThis);
 				ObjectPlacedInSomething = true;
 				if (transform.GetComponent<InWaterController>() != null)
@@ -371,7 +372,7 @@ public class ObjectController : MonoBehaviour {
 		print ("## NAME: " + this.gameObject.name);
 		foreach (string el in TaggedTargets) {
 			foreach (GameObject o in GameObject.FindGameObjectsWithTag(el).ToList<GameObject>()) {
-				if (o.GetComponent<BoxCollider2D> () != null) {
+				if (o.GetComponent<BoxCollider2D> () != null && o.GetComponent<ContainerController> () != null) {
 					if (MoveCloserToCamera) {
 						if (o.GetComponent<ContainerController> () != null && o.GetComponent<ContainerController> ().MultiAccept == false && o.transform.childCount > 0) {
 

@@ -53,6 +53,19 @@ namespace UnityEngine
         {
             return new Sprite { name = name, width = width, height = height };
         }
+        /// <summary>A sprite over a rect of a texture, at 100 pixels a unit (the textures are blank).</summary>
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) { return Create("", rect.width / 100f, rect.height / 100f); }
+    }
+
+    public sealed class Texture2D : Object
+    {
+        public Texture2D(int width, int height) { }
+    }
+
+    public struct Rect
+    {
+        internal float width, height;
+        public Rect(float x, float y, float width, float height) { this.width = width; this.height = height; }
     }
 
     public sealed class Material : Object
