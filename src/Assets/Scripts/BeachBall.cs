@@ -74,6 +74,7 @@ namespace Zalmera
 
                 yield return null;
             }
+            transform.position = new Vector3(transform.position.x, posY, transform.position.z);
 
 
         }

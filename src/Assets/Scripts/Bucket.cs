@@ -36,6 +36,7 @@ namespace Zalmera
         void OnDestroy()
         {
             GetComponent<ObjectController>().OnObjectMouseHold -= HandleOnObjectMouseHold;
+            GetComponent<ObjectController>().OnObjectMouseUp -= HandleOnObjectMouseUp;
         }
 
         void HandleOnObjectMouseHold()
@@ -63,6 +64,7 @@ namespace Zalmera
         void HandleOnObjectMouseUp()
         {
             CancelInvoke("FlipTheBuckit");
+            CalledAlready = false;
         }
 
         void FlipTheBuckit()

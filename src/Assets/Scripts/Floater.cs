@@ -21,6 +21,7 @@ public class Floater : MonoBehaviour {
 
 	void HandleMouseHold () {
 		var raycast = Physics2D.RaycastAll(transform.position, Vector2.down, 0f);
+		GetComponent<InWaterController>().DisableWater = false;
 
 		foreach (var hit in raycast) {
 			if (hit.transform.tag == "CharIceCream") {

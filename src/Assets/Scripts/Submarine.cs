@@ -161,7 +161,7 @@ namespace Zalmera
 			float speed = 3;
 			int patrolCounter = 10;
 			float distance = transform.position.y + 8;
-			float delta = distance;
+			float delta = 0;			// it starts at the bottom, as after a dive
 			WaterFoam.localScale = Vector3.zero;
 			WaterCover.gameObject.SetActive (false);
 			transform.position = new Vector3 (transform.position.x, -8, transform.position.z);

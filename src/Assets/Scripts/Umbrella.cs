@@ -46,7 +46,7 @@ namespace Zalmera
 			ChangeState ();
 		}
 
-		void OnDestroyed ()
+		void OnDestroy ()
 		{
 			for (int idx = 0; idx < transform.childCount; idx++) {
 				transform.GetChild (idx).gameObject.GetComponent<ReturnChildTap> ().ImTapped -= HandleImTapped;

@@ -65,6 +65,7 @@ namespace Zalmera
         private Transform CharViewHandR;
         private Transform CharViewOutfit;
         private Transform CharViewIceCreamBox;
+        private Coroutine Scaling;                              // the scaling under way, stopped when the next one starts
         [HideInInspector]
         public Transform InSocket;                            // is they char placed in a socket
         #endregion
@@ -211,7 +212,8 @@ namespace Zalmera
                 if (!socket.Occupied) // is the socket taken ?
                     socket.GetComponent<BoxCollider2D>().enabled = true; // enable the sockets
             }
-            StartCoroutine(ScaleCharacter(true));                       // zijn origale schaal heeft hij natuurlijk al bij het begin van het spel bepaald oftewel 1 staat in je object holder
+            if (Scaling != null) StopCoroutine(Scaling);
+            Scaling = StartCoroutine(ScaleCharacter(true));             // zijn origale schaal heeft hij natuurlijk al bij het begin van het spel bepaald oftewel 1 staat in je object holder
 
             GoogleAnalyticsV4.instance.LogScreen(transform.name);       // Statistics
         }
@@ -251,7 +253,8 @@ namespace Zalmera
         #region Mouse up handeling
         public void HandleMouseUp()
         {
-            StartCoroutine(ScaleCharacter(false));
+            if (Scaling != null) StopCoroutine(Scaling);
+            Scaling = StartCoroutine(ScaleCharacter(false));
             if (OC.NowHoveringOver.Count > 0 && OC.NowHoveringOver[0].GetComponent<CharacterSocket>() != null) // Is there a Charactersocket near?
             {
 
@@ -276,9 +279,9 @@ namespace Zalmera
             {
                 while (count < 1)
                 {
+                    count += 0.1f;
                     this.transform.localScale = Vector3.Lerp(from, new Vector3(1.1f, 1.1f, 1f), count);
 
-                    count += 0.1f;
                     yield return null;
                 }
             }
@@ -286,9 +289,9 @@ namespace Zalmera
             {
                 while (count < 1)
                 {
+                    count += 0.1f;
                     this.transform.localScale = Vector3.Lerp(from, new Vector3(1, 1, 1), count);
 
-                    count += 0.1f;
                     yield return null;
                 }
             }

@@ -42,6 +42,11 @@ namespace Zalmera
             {
                 if (!AlreadyChecked)
                 {
+                    if (CharHoldingIt != null)
+                    {
+                        CharHoldingIt.GetComponent<InputManager>().OnInputDown -= HandleCharDown;
+                        CharHoldingIt.GetComponent<ObjectController>().OnFallingEdgeCollHit -= HandleCharLanded;
+                    }
                     CharHoldingIt = GetComponentInParent<CharController>();
                     CharHoldingIt.GetComponent<InputManager>().OnInputDown += HandleCharDown;
                     CharHoldingIt.GetComponent<ObjectController>().OnFallingEdgeCollHit += HandleCharLanded;
