@@ -130,7 +130,7 @@ public class ObjectController : MonoBehaviour {
 
 	private void HandleOnInitInputDown() 
 	{
-		MousePos = (Vector2) Camera.main.ScreenToWorldPoint (new Vector2 (Input.mousePosition.x, Input.mousePosition.y));
+		MousePos = Camera.main.ScreenToWorldPoint (new Vector2 (Input.mousePosition.x, Input.mousePosition.y));
 		this.InitClick = MousePos;
 		this.InitPos = transform.position;
 		this.clickOffset = (Vector2)transform.position - MousePos;
@@ -180,7 +180,7 @@ public class ObjectController : MonoBehaviour {
 	private void HandleOnInputHold() 
 	{
 
-		MousePos = (Vector2) Camera.main.ScreenToWorldPoint (new Vector2 (Input.mousePosition.x, Input.mousePosition.y));
+		MousePos = Camera.main.ScreenToWorldPoint (new Vector2 (Input.mousePosition.x, Input.mousePosition.y));
 		NowHoveringOver = HoveringOver ();
 		CheckIfArrow ();
 		if (CanMove) 
@@ -350,7 +350,7 @@ public class ObjectController : MonoBehaviour {
 		if (CalcFromPolyCol) {
 			RayPos = new Vector3 (DragThis.position.x, DragThis.position.y + PolyColLowPoint, DragThis.position.z);
 		}
-		var forSureHits = Physics2D.RaycastAll ((Vector2)RayPos, (Vector2)DragThis.TransformDirection (Vector3.down), 0f);
+		var forSureHits = Physics2D.RaycastAll (RayPos, DragThis.TransformDirection (Vector3.down), 0f);
 		List<RaycastHit2D>  hits = forSureHits.ToList ();
 		List<Transform> hoverElement = new List<Transform> ();
 		List<Transform> MyParts = DragThis.GetComponentsInChildren<Transform> ().ToList();

@@ -31,7 +31,7 @@ namespace Zalmera
 
 		void HandleOnShowNewFish (int index, Vector2 pos, bool AddFishToSave)
 		{
-			GameObject item = Instantiate (fishes) as GameObject;
+			GameObject item = Instantiate (fishes);
 			item.GetComponent<Fish> ().Container = transform;
 			item.GetComponent<ObjectController> ().SetDefaultParent = transform;
 			item.transform.SetParent(transform);

@@ -139,8 +139,6 @@ public class ClothesID : MonoBehaviour {
 
 					SoundManager.Instance.Play(SoundManager.SoundType.Effect, "Scuba Gear - Put on");
 				}
-
-				var C = transform.GetComponentsInParent<CharController>()[0];
 			} else {
 				SetToState(StateType.FOLDED);
 			}

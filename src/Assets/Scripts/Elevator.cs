@@ -47,11 +47,9 @@ public class Elevator : MonoBehaviour {
 			SoundManager.Instance.Play(SoundManager.SoundType.Effect, "Buoy Crane Going Up");
 		}
 
-		foreach (var C in Cargo) {
-			var child = (Transform)C;
+		foreach (Transform child in Cargo) {
 			if (child.tag == "Elevator" ) {
-				foreach (var Z in child) {
-					var obj = (Transform)Z;
+				foreach (Transform obj in child) {
 					obj.GetComponent<BoxCollider2D>().enabled 	 = false;
 					obj.GetComponent<PolygonCollider2D>().enabled = false;
 				}
@@ -60,11 +58,9 @@ public class Elevator : MonoBehaviour {
 	}
 
 	public void EnableObjects () {
-		foreach (var C in Cargo) {
-			var child = (Transform)C;
+		foreach (Transform child in Cargo) {
 			if (child.tag == "Elevator" ) {
-				foreach (var Z in child) {
-					var obj = (Transform)Z;
+				foreach (Transform obj in child) {
 					obj.GetComponent<BoxCollider2D>().enabled 	 = true;
 					obj.GetComponent<PolygonCollider2D>().enabled = true;
 				}

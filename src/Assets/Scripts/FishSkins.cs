@@ -54,7 +54,7 @@ public class FishSkins : MonoBehaviour {
 	}
 
 	void GiveHeart () {
-		var HeartInstaitated = Instantiate(Heart,HeartSpawnPos,Quaternion.identity) as GameObject;
+		var HeartInstaitated = Instantiate(Heart,HeartSpawnPos,Quaternion.identity);
 		SortingLayer.Instance.SetSortingLayerTo(HeartInstaitated.transform, SortingLayer.Instance.GetCurrentSortingLayer(transform));
 		StartCoroutine(YShowHeart(HeartInstaitated.transform));
 	}

@@ -77,9 +77,9 @@ public class FishingPole : MonoBehaviour {
 
 	void CoughtSomething () {
 		if (Random.Range(0,100) < 25) {
-			CaughtObject = Instantiate(Garbage[Random.Range(0,Garbage.Length)]) as Transform;
+			CaughtObject = Instantiate(Garbage[Random.Range(0,Garbage.Length)]);
 		} else {
-			CaughtObject = Instantiate(Fish) as Transform;
+			CaughtObject = Instantiate(Fish);
 			CaughtObject.GetComponent<FishSkins>().SetSkinTo(GetFishID());
 		}
 		CaughtObject.SetParent(GenerateSpot);

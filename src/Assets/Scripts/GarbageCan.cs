@@ -90,7 +90,7 @@ public class GarbageCan : MonoBehaviour {
 	}
 
 	void GenerateHeart () {
-		var HeartInstaitated = Instantiate(Heart,transform.position, transform.rotation) as GameObject;
+		var HeartInstaitated = Instantiate(Heart,transform.position, transform.rotation);
 		SortingLayer.Instance.SetSortingLayerTo(HeartInstaitated.transform, SortingLayer.Instance.GetCurrentSortingLayer(transform));
 		HeartInstaitated.transform.SetParent(HeartContainer);
 		StartCoroutine(YShowHeart(HeartInstaitated.transform));

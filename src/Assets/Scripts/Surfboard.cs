@@ -75,7 +75,7 @@ namespace Zalmera
 		{
 			// see if there is ground Right below it
 			bool Direct = false;
-			RaycastHit2D[] Directhits = Physics2D.RaycastAll (new Vector2 (transform.position.x, transform.position.y + OC.PolyColLowPoint), Vector2.down, 10, (int)GameManager.Instance.IgnoreCollider);
+			RaycastHit2D[] Directhits = Physics2D.RaycastAll (new Vector2 (transform.position.x, transform.position.y + OC.PolyColLowPoint), Vector2.down, 10, GameManager.Instance.IgnoreCollider);
 			foreach (RaycastHit2D hit in Directhits) {
 				if (hit.transform.tag == "Ground") {
 					Direct = true;
@@ -83,8 +83,8 @@ namespace Zalmera
 				}
 			}
 			
-			RaycastHit2D[] Lefthits = Physics2D.RaycastAll (new Vector2 (transform.position.x, transform.position.y + OC.PolyColLowPoint), Vector2.left, 20, (int)GameManager.Instance.IgnoreCollider);
-			RaycastHit2D[] Righthits = Physics2D.RaycastAll (new Vector2 (transform.position.x, transform.position.y + OC.PolyColLowPoint), Vector2.right, 20, (int)GameManager.Instance.IgnoreCollider);
+			RaycastHit2D[] Lefthits = Physics2D.RaycastAll (new Vector2 (transform.position.x, transform.position.y + OC.PolyColLowPoint), Vector2.left, 20, GameManager.Instance.IgnoreCollider);
+			RaycastHit2D[] Righthits = Physics2D.RaycastAll (new Vector2 (transform.position.x, transform.position.y + OC.PolyColLowPoint), Vector2.right, 20, GameManager.Instance.IgnoreCollider);
 
 			float LeftDist = 0;
 			float RightDist = 0;

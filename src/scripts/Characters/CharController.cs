@@ -490,7 +490,7 @@ namespace Zalmera
         {
             if (CurrentStance == StanceType.SITTING)
             {
-                RaycastHit2D[] hit = Physics2D.RaycastAll(RemoveClothes.position, Vector3.down, Mathf.Infinity, (int)GameManager.Instance.StayColliderLayer);
+                RaycastHit2D[] hit = Physics2D.RaycastAll(RemoveClothes.position, Vector3.down, Mathf.Infinity, GameManager.Instance.StayColliderLayer);
                 for (int i = 0; i < hit.Length; i++)
                 {
                     print("hit name " + hit[i].collider.name);

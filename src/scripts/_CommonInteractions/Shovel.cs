@@ -47,14 +47,13 @@ namespace Zalmera
 
         void HandleObjectMouseHold()
         {
-            List<Transform> tList = new List<Transform>();
-            tList = GetComponentsInChildren<Transform>().ToList();
+            List<Transform> MyParts = GetComponentsInChildren<Transform>().ToList();
             List<Transform> firstToBeHit = new List<Transform>();
 
             RaycastHit2D[] hits1 = Physics2D.RaycastAll(ShovelPoint.position, Vector2.down, 0f);
             foreach (RaycastHit2D hit in hits1)
             {
-                if (!tList.Contains(hit.transform))
+                if (!MyParts.Contains(hit.transform))
                 {
                     firstToBeHit.Add(hit.transform);
                 }

@@ -82,7 +82,7 @@ namespace Zalmera
             }
 
             // instantiate and reference the spawned gameObject to a variable sp
-            GameObject sp = Instantiate(SelectedSpawn, transform.position, transform.rotation) as GameObject;
+            GameObject sp = Instantiate(SelectedSpawn, transform.position, transform.rotation);
 
             // handle the behaviours of the object
             sp.GetComponent<SpawnedElementController>().OnMovedFromSpawner += HandleMovedFromSpawner;
