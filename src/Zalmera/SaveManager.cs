@@ -41,27 +41,27 @@ public class SaveManager : MonoBehaviour {
 		if (GameManager.Instance.ActiveFishes.Count == 0) {
 			Set(LocalSaveSlot, SaveKeys.KEY_FISH, "20|13|7|15");	
 		} else {
-			string fishNutStr = string.Empty;
-			foreach (int fishNut in GameManager.Instance.ActiveFishes) {
-				fishNutStr += fishNut + "|";
+			string fishIDs = string.Empty;
+			foreach (int fishID in GameManager.Instance.ActiveFishes) {
+				fishIDs += fishID + "|";
 			}
-			Set(LocalSaveSlot, SaveKeys.KEY_FISH, fishNutStr);	
+			Set(LocalSaveSlot, SaveKeys.KEY_FISH, fishIDs);	
 		}
 		print ("######################" + GetString(LocalSaveSlot, SaveKeys.KEY_FISH, string.Empty) );
 		string stringSave = Utils.Serialize(LocalSaveSlot);
-		PlayerPrefs.SetString("SAVE",stringSave);
+		PlayerPrefs.SetString(KEY_SAVE,stringSave);
 	}
 
 	public void LoadTheGame() {
 		print ("########## LOAD GAME");
-		Save LocalslaveSlot = Utils.Deserialize<Save> (PlayerPrefs.GetString("SAVE"));
-		string fishIDs = GetString(LocalslaveSlot, SaveKeys.KEY_FISH, string.Empty);
+		Save LoadedSlot = Utils.Deserialize<Save> (PlayerPrefs.GetString(KEY_SAVE));
+		string fishIDs = GetString(LoadedSlot, SaveKeys.KEY_FISH, string.Empty);
 		string[] Fishes = fishIDs.Split(new char[]{'|'}, System.StringSplitOptions.RemoveEmptyEntries);
 		GameManager.Instance.ActiveFishes = new List<int> ();
 		foreach (string stri in Fishes) {
 			GameManager.Instance.ActiveFishes.Add (int.Parse (stri));
 		}
-		GameManager.Instance.HeartsCounter = GetInt(LocalslaveSlot, SaveKeys.KEY_HEARTS, 0);
+		GameManager.Instance.HeartsCounter = GetInt(LoadedSlot, SaveKeys.KEY_HEARTS, 0);
 	}
 
 	#region local slot savers

@@ -39,16 +39,16 @@ public class GarbageCan : MonoBehaviour {
 		Next = false;
 		int Item = GarbageCount - Queue + 1;	// the item this turn is for; later ones wait in the queue
 		
-		if (Item % 4 == 1) {
+		if (Item % GarbageNeeded == 1) {
 			SoundManager.Instance.Play(SoundManager.SoundType.Effect, "Fill Trash Can 1");
 		}
-		if (Item % 4 == 2) {
+		if (Item % GarbageNeeded == 2) {
 			SoundManager.Instance.Play(SoundManager.SoundType.Effect, "Fill Trash Can 2");
 		}
-		if (Item % 4 == 3) {
+		if (Item % GarbageNeeded == 3) {
 			SoundManager.Instance.Play(SoundManager.SoundType.Effect, "Fill Trash Can 3");
 		}
-		if (Item % 4 == 0) {
+		if (Item % GarbageNeeded == 0) {
 			SoundManager.Instance.Play(SoundManager.SoundType.Effect, "Fill Trash Can 4 - Full");
 		}
 
