@@ -217,16 +217,16 @@ public class ObjectController : MonoBehaviour {
 		CancelInvoke ("CheckIfTapped");
 		ObjectPlacedInSomething = false;
 		ObjectIsOn = null;
-		GameManager Util = GameManager.Instance;
+		GameManager GM = GameManager.Instance;
 
 		var Hover = HoveringOver (true);
 		if (Hover.Count > 0) 
 		{
 			foreach (Transform hoverTransform in Hover) 
 			{
-				if (Util.GroundTag.Contains (hoverTransform.tag) && hoverTransform.tag != "SandArea"  || 
-					Util.ShallowWaterTag.Contains(hoverTransform.tag) || 
-					Util.DeepWaterTag.Contains(hoverTransform.tag)) {
+				if (GM.GroundTag.Contains (hoverTransform.tag) && hoverTransform.tag != "SandArea"  || 
+					GM.ShallowWaterTag.Contains(hoverTransform.tag) || 
+					GM.DeepWaterTag.Contains(hoverTransform.tag)) {
 					ObjectIsOn = hoverTransform.transform;
 					IsOnFloor = true;
 					CheckForTriger = false;
@@ -265,7 +265,7 @@ public class ObjectController : MonoBehaviour {
 			if (!IsOnFloor) {
 				objRB2D.isKinematic = false;
 			} 
-			DragThis.SetParent (Util.CurrentRoom.GetComponent<BgProperties> ().ObjectsContainer);
+			DragThis.SetParent (GM.CurrentRoom.GetComponent<BgProperties> ().ObjectsContainer);
 			DragThis.position = new Vector3 (DragThis.position.x, DragThis.position.y, OriginalZDept + -0.001f * SortingLayer.Instance.GetCurrentSortingOrder (DragThis));
 		}
 

@@ -8,17 +8,17 @@ namespace Zalmera
 	{
 		public Transform Container;
 		private FishContainer Corner;
-		private Rigidbody2D RGB2D;
+		private Rigidbody2D RB2D;
 
 		void Start()
 		{
-			RGB2D = GetComponent<Rigidbody2D> ();
+			RB2D = GetComponent<Rigidbody2D> ();
 		}
 
 		void LateUpdate()
 		{
-			if (!RGB2D.isKinematic) {
-				RGB2D.isKinematic = true;
+			if (!RB2D.isKinematic) {
+				RB2D.isKinematic = true;
 			} 
 		}
 			

@@ -67,7 +67,7 @@ namespace Zalmera
 		public List<GameObject> AllMouthContainers;
 		public List<GameObject> AllClothesContainers;
 		public List<GameObject> AllWaistContainers;
-		bool temp;
+		bool _IsGuiClicked;
 
 		[Header("Global Variables")]
 		public float EdgeScrollWidth = 10f;
@@ -97,10 +97,10 @@ namespace Zalmera
 		public bool IsGuiClicked
 		{
 			set { 
-				temp = value;
+				_IsGuiClicked = value;
 			}
 			get { 
-				return temp;
+				return _IsGuiClicked;
 			}
 		}
 		// Use this for initialization

@@ -89,11 +89,11 @@ public class ClothesID : MonoBehaviour {
 		HangIt = false;
 		if (CanBeHanged) {
 			var raycast = Physics2D.RaycastAll(HangingPoint.position, Vector2.down, 0.0f).ToList();
-			var Ihit 	= transform.GetComponentsInChildren<Transform>().ToList();
+			var MyParts 	= transform.GetComponentsInChildren<Transform>().ToList();
 			var hitList = new List<Transform>();
 
 			foreach ( var hit in raycast) {
-				if (!Ihit.Contains(hit.transform)) {
+				if (!MyParts.Contains(hit.transform)) {
 					hitList.Add(hit.transform);
 				}
 			}

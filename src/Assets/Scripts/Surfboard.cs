@@ -125,9 +125,9 @@ namespace Zalmera
 		{
 			// Kick the character out to the ground
 			if (Socket.GetComponent<CharacterSocket> ().Occupied) {
-				Transform transform = Socket.GetChild (0);
-				transform.SetParent (transform.GetComponent<ObjectController> ().SetDefaultParent);
-				Socket.GetComponent<CharacterSocket> ().RemoveChar (transform);
+				Transform Char = Socket.GetChild (0);
+				Char.SetParent (Char.GetComponent<ObjectController> ().SetDefaultParent);
+				Socket.GetComponent<CharacterSocket> ().RemoveChar (Char);
 			}
 		}
 		

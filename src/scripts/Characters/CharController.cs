@@ -577,36 +577,36 @@ namespace Zalmera
         private void HidePlaceholders(Transform obj)
         {
             ClothesID ID = obj.GetComponent<ClothesID>();
-            foreach (Transform allzones in transform)
+            foreach (Transform zone in transform)
             {
-                if (allzones.tag == "CharHats")
+                if (zone.tag == "CharHats")
                 {
-                    if (allzones.childCount > 0 && ID.HideHat)
+                    if (zone.childCount > 0 && ID.HideHat)
                     {
-                        StartCoroutine(DropStuff(allzones.GetChild(0)));
+                        StartCoroutine(DropStuff(zone.GetChild(0)));
                         ShowInMenu(CharViewHat, null);
                     }
 
-                    allzones.gameObject.SetActive(!ID.HideHat);
+                    zone.gameObject.SetActive(!ID.HideHat);
                 }
 
-                if (allzones.tag == "CharGlasses")
+                if (zone.tag == "CharGlasses")
                 {
-                    if (allzones.childCount > 0 && ID.HideGlasses)
+                    if (zone.childCount > 0 && ID.HideGlasses)
                     {
-                        StartCoroutine(DropStuff(allzones.GetChild(0)));
+                        StartCoroutine(DropStuff(zone.GetChild(0)));
                         ShowInMenu(CharViewGlasses, null);
                     }
-                    allzones.gameObject.SetActive(!ID.HideGlasses);
+                    zone.gameObject.SetActive(!ID.HideGlasses);
                 }
 
-                if (allzones.tag == "CharMouth")
+                if (zone.tag == "CharMouth")
                 {
-                    if (allzones.childCount > 0 && ID.HideMouth)
+                    if (zone.childCount > 0 && ID.HideMouth)
                     {
-                        StartCoroutine(DropStuff(allzones.GetChild(0)));
+                        StartCoroutine(DropStuff(zone.GetChild(0)));
                     }
-                    allzones.gameObject.SetActive(!ID.HideMouth);
+                    zone.gameObject.SetActive(!ID.HideMouth);
                 }
             }
         }
@@ -666,16 +666,16 @@ namespace Zalmera
         {
             UICharacter[] allCharacters = ContainerCharacters.GetComponent<CharacterList>().Characters;
 
-            foreach (UICharacter characters in allCharacters)
+            foreach (UICharacter character in allCharacters)
             {
-                if (characters.CharacterType == Character)
+                if (character.CharacterType == Character)
                 {
-                    CharViewHat = characters.transform.Find("Hats");
-                    CharViewGlasses = characters.transform.Find("Glasess");
-                    CharViewHandL = characters.transform.Find("HandR");
-                    CharViewHandR = characters.transform.Find("HandL");
-                    CharViewOutfit = characters.transform.Find("Outfit");
-                    CharViewIceCreamBox = characters.transform.Find("IceCream");
+                    CharViewHat = character.transform.Find("Hats");
+                    CharViewGlasses = character.transform.Find("Glasess");
+                    CharViewHandL = character.transform.Find("HandR");
+                    CharViewHandR = character.transform.Find("HandL");
+                    CharViewOutfit = character.transform.Find("Outfit");
+                    CharViewIceCreamBox = character.transform.Find("IceCream");
                 }
             }
         }
@@ -736,22 +736,22 @@ namespace Zalmera
         public void HideInMenu(Transform obj)
         {
             Transform Container = obj.parent;
-            Transform Character = null;
+            Transform CharView = null;
             obj.GetComponent<ObjectController>().LastCharHeld = null;
             if (Container.tag == "CharHats")
-                Character = CharViewHat;
+                CharView = CharViewHat;
             else if (Container.tag == "CharGlasses")
-                Character = CharViewGlasses;
+                CharView = CharViewGlasses;
             else if (Container.tag == "CharHandL")
-                Character = CharViewHandL;
+                CharView = CharViewHandL;
             else if (Container.tag == "CharHandR")
-                Character = CharViewHandR;
+                CharView = CharViewHandR;
             else if (Container.tag == "CharIceCream")
-                Character = CharViewIceCreamBox;
+                CharView = CharViewIceCreamBox;
 
-            if (Character != null)
+            if (CharView != null)
             {
-                foreach (Transform child in Character)
+                foreach (Transform child in CharView)
                 {
                     child.gameObject.SetActive(false);
                 }

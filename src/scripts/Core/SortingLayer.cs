@@ -16,10 +16,10 @@ public class SortingLayer : MonoBehaviour
 	public int GetCurrentSortingOrder(Transform obj)
 	{
 		int currentSortingOrder = -1988;
-		var taggedObjects = obj.GetComponentsInChildren<SpriteRenderer>().ToList();
+		var renderers = obj.GetComponentsInChildren<SpriteRenderer>().ToList();
 		
-		if (taggedObjects.Count > 0)
-			currentSortingOrder = taggedObjects[0].sortingOrder;
+		if (renderers.Count > 0)
+			currentSortingOrder = renderers[0].sortingOrder;
 
 		return currentSortingOrder;
 	}
@@ -43,18 +43,18 @@ public class SortingLayer : MonoBehaviour
 
 	public void SetSortingOrderTo(Transform obj, int OrderNr)
 	{
-		var taggedObjects = obj.GetComponentsInChildren<SpriteRenderer>().ToList();
-		foreach (SpriteRenderer tag in taggedObjects) 
-			tag.sortingOrder = OrderNr;
+		var renderers = obj.GetComponentsInChildren<SpriteRenderer>().ToList();
+		foreach (SpriteRenderer sr in renderers) 
+			sr.sortingOrder = OrderNr;
 	}
 
 
 	public void SetSortingLayerTo(Transform obj, string name)
 	{
-		var taggedObjects = obj.GetComponentsInChildren<SpriteRenderer>().ToList();
+		var renderers = obj.GetComponentsInChildren<SpriteRenderer>().ToList();
 		
-		foreach (SpriteRenderer tag in taggedObjects)
-			tag.sortingLayerName = name;
+		foreach (SpriteRenderer sr in renderers)
+			sr.sortingLayerName = name;
 		
 		//if theres a sprite on the ROOt, not in children
 		if (obj.GetComponent<SpriteRenderer>() != null)
@@ -131,8 +131,8 @@ public class SortingLayer : MonoBehaviour
 		
 		
 		//UPDATE RENDERERS
-		var taggedObjects = obj.GetComponentsInChildren<SpriteRenderer>().ToList();
-		foreach (SpriteRenderer spriteRenderer in taggedObjects)
+		var renderers = obj.GetComponentsInChildren<SpriteRenderer>().ToList();
+		foreach (SpriteRenderer spriteRenderer in renderers)
 		{
 			spriteRenderer.sortingLayerName = SortingLayerName;
 			spriteRenderer.sortingOrder = (int)SortingOrderNr;

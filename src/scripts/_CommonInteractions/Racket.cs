@@ -51,7 +51,7 @@ namespace Zalmera
                     CharHoldingIt.GetComponent<InputManager>().OnInputDown += HandleCharDown;
                     CharHoldingIt.GetComponent<ObjectController>().OnFallingEdgeCollHit += HandleCharLanded;
                     IsInHand = true;
-                    TheLogic();
+                    UpdateBall();
                     AlreadyChecked = true;
                 }
             }
@@ -78,26 +78,26 @@ namespace Zalmera
         {
             IsInHand = false;
             AlreadyChecked = false;
-            TheLogic();
+            UpdateBall();
         }
         #endregion
 
-        void TheLogic()
+        void UpdateBall()
         {
             BouncePointOne = RacketOne.Find("BouncePoint").position;
             BouncePointTwo = RacketTwo.Find("BouncePoint").position;
 
-            bool iAOne = RacketOne.GetComponent<Racket>().IsInHand;
-            bool iATwo = RacketTwo.GetComponent<Racket>().IsInHand;
-            if (iAOne && iATwo)
+            bool OneInHand = RacketOne.GetComponent<Racket>().IsInHand;
+            bool TwoInHand = RacketTwo.GetComponent<Racket>().IsInHand;
+            if (OneInHand && TwoInHand)
             {
                 RacketB.BounceBetween(BouncePointOne, BouncePointTwo);
             }
-            else if (iAOne)
+            else if (OneInHand)
             {
                 RacketB.Bounce(BouncePointOne);
             }
-            else if (iATwo)
+            else if (TwoInHand)
             {
                 RacketB.Bounce(BouncePointTwo);
             }

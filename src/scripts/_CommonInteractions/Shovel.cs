@@ -50,8 +50,8 @@ namespace Zalmera
             List<Transform> MyParts = GetComponentsInChildren<Transform>().ToList();
             List<Transform> firstToBeHit = new List<Transform>();
 
-            RaycastHit2D[] hits1 = Physics2D.RaycastAll(ShovelPoint.position, Vector2.down, 0f);
-            foreach (RaycastHit2D hit in hits1)
+            RaycastHit2D[] hits = Physics2D.RaycastAll(ShovelPoint.position, Vector2.down, 0f);
+            foreach (RaycastHit2D hit in hits)
             {
                 if (!MyParts.Contains(hit.transform))
                 {
