@@ -103,9 +103,9 @@ public class ObjectController : MonoBehaviour {
 
 
 		PolyColLowPoint = 999;
-		foreach (Vector2 v2v in PolyCol.points ) {
-			if (PolyColLowPoint > v2v.y) {
-				PolyColLowPoint = v2v.y;
+		foreach (Vector2 polyVert in PolyCol.points ) {
+			if (PolyColLowPoint > polyVert.y) {
+				PolyColLowPoint = polyVert.y;
 			}
 		}
 
@@ -249,9 +249,9 @@ public class ObjectController : MonoBehaviour {
 			CheckForTriger = true;	
 		}
 
-		foreach (Transform t2 in NowHoveringOver) {
-			if (PlaceIn.Contains (t2.tag) && t2.GetComponent<ContainerController> () != null) {
-				t2.GetComponent<ContainerController> ().PlaceItInThis (DragThis);
+		foreach (Transform hovered in NowHoveringOver) {
+			if (PlaceIn.Contains (hovered.tag) && hovered.GetComponent<ContainerController> () != null) {
+				hovered.GetComponent<ContainerController> ().PlaceItInThis (DragThis);
 				ObjectPlacedInSomething = true;
 				if (transform.GetComponent<InWaterController>() != null)
 				{

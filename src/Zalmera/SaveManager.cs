@@ -58,8 +58,8 @@ public class SaveManager : MonoBehaviour {
 		string fishIDs = GetString(LoadedSlot, SaveKeys.KEY_FISH, string.Empty);
 		string[] Fishes = fishIDs.Split(new char[]{'|'}, System.StringSplitOptions.RemoveEmptyEntries);
 		GameManager.Instance.ActiveFishes = new List<int> ();
-		foreach (string stri in Fishes) {
-			GameManager.Instance.ActiveFishes.Add (int.Parse (stri));
+		foreach (string fishID in Fishes) {
+			GameManager.Instance.ActiveFishes.Add (int.Parse (fishID));
 		}
 		GameManager.Instance.HeartsCounter = GetInt(LoadedSlot, SaveKeys.KEY_HEARTS, 0);
 	}

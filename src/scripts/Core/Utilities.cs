@@ -85,14 +85,13 @@ public static class Utilities
 
     public static List<string> SplitStringToList(string text)
     {
-        List<string> temp = new List<string>();
+        List<string> parts = new List<string>();
         //Splits by "," and adds every part
-        string splitted = text;
-        foreach (string entry in splitted.Split(','))
+        foreach (string entry in text.Split(','))
         {
-            temp.Add(entry);
+            parts.Add(entry);
         }
-        return temp;
+        return parts;
     }
 
     /// <summary>
