@@ -203,9 +203,9 @@ public class ObjectController : MonoBehaviour {
 		if (transform.GetComponent<InWaterController>() != null) 
 		{
 			transform.GetComponent<InWaterController>().DisableWater = false;
-		}
-		if (NowHoveringOver.Count > 0 && NowHoveringOver[0].tag == "IceCream" && transform.GetComponent<InWaterController>() != null) {
-			transform.GetComponent<InWaterController>().DisableWater = true;
+			if (NowHoveringOver.Count > 0 && NowHoveringOver[0].tag == "IceCream") {
+				transform.GetComponent<InWaterController>().DisableWater = true;
+			}
 		}
 		if (InitClick == MousePos && transform.GetComponent<ContainerController>() == null) {
 			StartCoroutine(FallBackToPos());
@@ -374,7 +374,7 @@ public class ObjectController : MonoBehaviour {
 			foreach (GameObject o in GameObject.FindGameObjectsWithTag(el).ToList<GameObject>()) {
 				if (o.GetComponent<BoxCollider2D> () != null && o.GetComponent<ContainerController> () != null) {
 					if (MoveCloserToCamera) {
-						if (o.GetComponent<ContainerController> () != null && o.GetComponent<ContainerController> ().MultiAccept == false && o.transform.childCount > 0) {
+						if (o.GetComponent<ContainerController> ().MultiAccept == false && o.transform.childCount > 0) {
 
 						} else {
 							o.transform.localPosition = new Vector3 (o.transform.localPosition.x, o.transform.localPosition.y, o.GetComponent<ContainerController> ().originalZ - 0.02f);
